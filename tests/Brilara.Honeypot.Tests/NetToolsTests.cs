@@ -29,6 +29,7 @@ public class NetToolsTests
     [InlineData(CidrType.Subnet8, "10.20.30.40", "10.0.0.0/8")]
     [InlineData(CidrType.Subnet16, "10.20.30.40", "10.20.0.0/16")]
     [InlineData(CidrType.Subnet24, "10.20.30.40", "10.20.30.0/24")]
+    [InlineData(CidrType.Subnet24, "2001:db8:1:2::5", "2001:d00::/24")]
     [InlineData(CidrType.Individual, "10.20.30.40", "10.20.30.40")]
     [InlineData(CidrType.None, "10.20.30.40", "")]
     public void GetCidrBuildsRange(CidrType suffix, string address, string expected)

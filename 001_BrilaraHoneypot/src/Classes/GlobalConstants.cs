@@ -120,7 +120,7 @@ namespace Brilara.Honeypot.Classes
 		/// <summary>
 		/// sc.exe needs the space after "start=", "binpath=" and "displayname=".
 		/// </summary>
-		public const string InstallServiceWindows = "create {0} start=auto binpath=\"{1}\" displayname=\"{2}\"";
+		public const string InstallServiceWindows = "create {0} start= auto binpath= \"{1}\" displayname= \"{2}\"";
 		public const string StopServiceLinux = "stop {0}";
 		public const string UninstallServiceLinux = "disable {0}";
 

@@ -62,6 +62,20 @@ public static class NetTools
             return address;
         }
 
+        if (IPAddress.TryParse(address, out var parsed) && parsed.AddressFamily == AddressFamily.InterNetworkV6)
+        {
+            var prefix = suffix switch
+            {
+                CidrType.Subnet8 => 8,
+                CidrType.Subnet16 => 16,
+                CidrType.Subnet24 => 24,
+                _ => throw new ArgumentException("Bad parameter.", nameof(suffix)),
+            };
+            var bytes = parsed.GetAddressBytes();
+            Array.Clear(bytes, prefix / 8, bytes.Length - prefix / 8);
+            return $"{new IPAddress(bytes)}/{prefix}";
+        }
+
         var tokens = address.Split('.');
 
         return suffix switch
