@@ -1,5 +1,3 @@
-using cte = Brilara.Honeypot.Enumerations;
-
 namespace Brilara.Honeypot.Classes
 {
 	/// <summary>

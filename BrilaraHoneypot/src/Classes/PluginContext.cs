@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Runtime.Loader;
-using cte = Brilara.Honeypot.Classes.LocalConstants;
 namespace Brilara.Honeypot.Classes
 {
 	/// <summary>
@@ -50,11 +49,11 @@ namespace Brilara.Honeypot.Classes
 			if (string.IsNullOrEmpty(n))
 				return false;
 
-			return n.StartsWith(cte.SystemAssembly1, StringComparison.Ordinal) ||
-				n.StartsWith(cte.SystemAssembly2, StringComparison.Ordinal) ||
-				(n == cte.SystemAssembly3) ||
-				(n == cte.SystemAssembly4) ||
-				(n == cte.SystemAssembly5);
+			return n.StartsWith(LocalConstants.SystemAssembly1, StringComparison.Ordinal) ||
+				n.StartsWith(LocalConstants.SystemAssembly2, StringComparison.Ordinal) ||
+				(n == LocalConstants.SystemAssembly3) ||
+				(n == LocalConstants.SystemAssembly4) ||
+				(n == LocalConstants.SystemAssembly5);
 		}
 
 	}

@@ -5,8 +5,6 @@ using System.Text;
 using System.Net;
 using System.Text.Json;
 using System.Threading;
-using cte = Brilara.Honeypot.Classes.Custom;
-using cteL = Brilara.Honeypot.Classes.GlobalConstants;
 using Brilara.Honeypot.Interfaces;
 
 namespace Brilara.Honeypot.Classes
@@ -41,7 +39,7 @@ namespace Brilara.Honeypot.Classes
 				}
 			}
 		}
-		private string language = cte.DefaultLanguage;
+		private string language = Custom.DefaultLanguage;
 
 		public string HoneypotList
 		{
@@ -54,7 +52,7 @@ namespace Brilara.Honeypot.Classes
 				}
 			}
 		}
-		private string honeypotList = cteL.FnDefaultList;
+		private string honeypotList = GlobalConstants.FnDefaultList;
 
 		public int IpcPort
 		{
@@ -67,7 +65,7 @@ namespace Brilara.Honeypot.Classes
 				}
 			}
 		}
-		private int ipcPort = cte.DefaultIpcPort;
+		private int ipcPort = Custom.DefaultIpcPort;
 
 		public bool AutoUpdate
 		{
@@ -125,9 +123,9 @@ namespace Brilara.Honeypot.Classes
 
 		public void SetDefaultValues()
 		{
-			Language = cte.DefaultLanguage;
-			HoneypotList = cteL.FnDefaultList;
-			IpcPort = cte.DefaultIpcPort;
+			Language = Custom.DefaultLanguage;
+			HoneypotList = GlobalConstants.FnDefaultList;
+			IpcPort = Custom.DefaultIpcPort;
 			AutoUpdate = true;
 			GlobalExceptions.Clear();
 
@@ -135,7 +133,7 @@ namespace Brilara.Honeypot.Classes
 			int key = 0;
 			GlobalExceptions.TryAdd(key, IPAddress.Loopback.ToString());
 			key++;
-			GlobalExceptions.TryAdd(key, cteL.InternalIPs);
+			GlobalExceptions.TryAdd(key, GlobalConstants.InternalIPs);
 			key++;
 			GlobalExceptions.TryAdd(key, IPAddress.IPv6Loopback.ToString());
 

@@ -1,5 +1,4 @@
 using System;
-using cte = Brilara.Honeypot.Classes.Custom;
 namespace Brilara.Honeypot.Classes
 {
 	public sealed class Translator : BaseTranslator
@@ -14,7 +13,7 @@ namespace Brilara.Honeypot.Classes
 		private Translator()
 		{ 
 			// The default language file is loaded once, when the instance is created.
-			LoadDefault(ElementalTool.GetLanguageFilePath(cte.DefaultLanguage));
+			LoadDefault(ElementalTool.GetLanguageFilePath(Custom.DefaultLanguage));
 		}
 
 	}

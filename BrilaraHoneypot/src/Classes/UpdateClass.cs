@@ -1,5 +1,4 @@
 using System;
-using cte = Brilara.Honeypot.Classes.Custom;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -17,9 +16,9 @@ namespace Brilara.Honeypot.Classes
 		[JsonIgnore]
 		public bool IsNewVersion { get; set; }
 
-		public string? ProjectName { get; set; } = cte.AppName;
+		public string? ProjectName { get; set; } = Custom.AppName;
 
-        public string? Version { get; set; } = cte.Version;
+        public string? Version { get; set; } = Custom.Version;
 
         public string? Details { get; set; }
 
@@ -51,8 +50,8 @@ namespace Brilara.Honeypot.Classes
 		
 		public void SetDefaultValues()
 		{
-			ProjectName = cte.AppName;
-			Version = cte.Version;
+			ProjectName = Custom.AppName;
+			Version = Custom.Version;
 			Details = null;
 			PublishingDate = DateTime.Now;
 		}
