@@ -13,11 +13,11 @@ namespace Brilara.Honeypot.Classes
 		#region Plugin-specific constants
 
 		// System assemblies
-		public const string SystemAssembly1 = "System.";
-		public const string SystemAssembly2 = "Microsoft.";
-		public const string SystemAssembly3 = "netstandard";
-		public const string SystemAssembly4 = "mscorlib";
-		public const string SystemAssembly5 = "System.Private.CoreLib";
+		public const string SystemAssemblyPrefix = "System.";
+		public const string MicrosoftAssemblyPrefix = "Microsoft.";
+		public const string NetStandardAssembly = "netstandard";
+		public const string MscorlibAssembly = "mscorlib";
+		public const string CoreLibAssembly = "System.Private.CoreLib";
 
 		#endregion
 	}

@@ -44,16 +44,16 @@ namespace Brilara.Honeypot.Classes
 		/// </summary>
 		private static bool IsRuntimeAssembly(AssemblyName name)
 		{
-			string? n = name.Name;
+			string? simpleName = name.Name;
 
-			if (string.IsNullOrEmpty(n))
+			if (string.IsNullOrEmpty(simpleName))
 				return false;
 
-			return n.StartsWith(LocalConstants.SystemAssembly1, StringComparison.Ordinal) ||
-				n.StartsWith(LocalConstants.SystemAssembly2, StringComparison.Ordinal) ||
-				(n == LocalConstants.SystemAssembly3) ||
-				(n == LocalConstants.SystemAssembly4) ||
-				(n == LocalConstants.SystemAssembly5);
+			return simpleName.StartsWith(LocalConstants.SystemAssemblyPrefix, StringComparison.Ordinal) ||
+				simpleName.StartsWith(LocalConstants.MicrosoftAssemblyPrefix, StringComparison.Ordinal) ||
+				(simpleName == LocalConstants.NetStandardAssembly) ||
+				(simpleName == LocalConstants.MscorlibAssembly) ||
+				(simpleName == LocalConstants.CoreLibAssembly);
 		}
 
 	}
