@@ -40,9 +40,9 @@ public static class ElementalTool
     public static string FolderFlags { get; private set; } = string.Empty;
 
     public static string FileNameServerSettings =>
-        Path.Combine(FolderSettings, Path.ChangeExtension("settings", ".ini"));
+        Path.Combine(FolderSettings, Path.ChangeExtension(GlobalConstants.FnSettings, GlobalConstants.ExtSettings));
 
-    public static string FileNameStaticFlags => Path.Combine(FolderFlags, "ipc-flags");
+    public static string FileNameStaticFlags => Path.Combine(FolderFlags, GlobalConstants.FnStaticFlags);
 
     static ElementalTool()
     {
@@ -89,25 +89,25 @@ public static class ElementalTool
     {
         FolderApplication = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)
                             ?? AppContext.BaseDirectory;
-        FolderFlags = Path.Combine(FolderApplication, PathIdiosyncrasy("flags"));
-        FolderLanguages = Path.Combine(FolderApplication, PathIdiosyncrasy("languages"));
-        FolderPlugins = Path.Combine(FolderApplication, PathIdiosyncrasy("plugins"));
+        FolderFlags = Path.Combine(FolderApplication, PathIdiosyncrasy(GlobalConstants.FolderFlags));
+        FolderLanguages = Path.Combine(FolderApplication, PathIdiosyncrasy(GlobalConstants.FolderLanguages));
+        FolderPlugins = Path.Combine(FolderApplication, PathIdiosyncrasy(GlobalConstants.FolderPlugins));
         FolderTemporary = Path.GetTempPath();
 
         FolderLocalData = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
             PathIdiosyncrasy("BrilaraSoft"),
-            PathIdiosyncrasy("Brilara Honeypot"));
+            PathIdiosyncrasy(Custom.AppName));
 
         FolderSettings = RunningOS == OsTypes.Windows
-            ? Path.Combine(FolderApplication, PathIdiosyncrasy("settings"))
-            : Path.Combine("/etc", PathIdiosyncrasy("Brilara Honeypot"));
+            ? Path.Combine(FolderApplication, PathIdiosyncrasy(GlobalConstants.FolderSettings))
+            : Path.Combine(GlobalConstants.FolderUnixEtc, PathIdiosyncrasy(Custom.AppName));
 
         FolderLogs = RunningOS == OsTypes.Windows
-            ? Path.Combine(FolderApplication, PathIdiosyncrasy("logs"))
-            : Path.Combine("/var/log", PathIdiosyncrasy("Brilara Honeypot"));
+            ? Path.Combine(FolderApplication, PathIdiosyncrasy(GlobalConstants.FolderLogs))
+            : Path.Combine(GlobalConstants.FolderUnixVarLog, PathIdiosyncrasy(Custom.AppName));
 
-        FolderHelp = Path.Combine(FolderApplication, PathIdiosyncrasy("docs"));
+        FolderHelp = Path.Combine(FolderApplication, PathIdiosyncrasy(GlobalConstants.FolderHelp));
     }
 
     public static string PathIdiosyncrasy(string? path)
@@ -123,7 +123,7 @@ public static class ElementalTool
         }
 
         return path.ToLower(CultureInfo.CurrentCulture)
-            .Replace(" ", "-", StringComparison.CurrentCulture);
+            .Replace(LocalConstants.StrSpace, LocalConstants.StrDash, StringComparison.CurrentCulture);
     }
 
     public static void EnsurePaths(bool elevated)
@@ -135,7 +135,7 @@ public static class ElementalTool
                 Directory.CreateDirectory(FolderPlugins);
             }
 
-            var pluginsDisabled = Path.Combine(FolderPlugins, "disabled");
+            var pluginsDisabled = Path.Combine(FolderPlugins, GlobalConstants.FolderDisabled);
             if (!Directory.Exists(pluginsDisabled))
             {
                 Directory.CreateDirectory(pluginsDisabled);
@@ -180,11 +180,11 @@ public static class ElementalTool
 
     public static string GetLanguageFilePath(string languageName)
     {
-        return Path.Combine(FolderLanguages, Path.ChangeExtension(languageName, ".txt"));
+        return Path.Combine(FolderLanguages, Path.ChangeExtension(languageName, GlobalConstants.ExtLanguage));
     }
 
     public static string GetListPath(string listName)
     {
-        return Path.Combine(FolderSettings, Path.ChangeExtension(listName, ".lst"));
+        return Path.Combine(FolderSettings, Path.ChangeExtension(listName, GlobalConstants.ExtList));
     }
 }
