@@ -23,7 +23,7 @@ public abstract class BaseTranslator : ITranslator
         {
             try
             {
-                return GetString("1") ?? null!;
+                return GetString(LocalConstants.IndexLanguageName);
             }
             catch
             {
@@ -77,8 +77,7 @@ public abstract class BaseTranslator : ITranslator
 
     public string GetString(int key)
     {
-        var semiKey = key.ToString(CultureInfo.InvariantCulture);
-        return GetString(semiKey);
+        return GetString(key.ToString(CultureInfo.InvariantCulture));
     }
 
     public void LoadCurrent(string path)
@@ -115,7 +114,7 @@ public abstract class BaseTranslator : ITranslator
                 continue;
             }
 
-            var split = line.IndexOf("=", StringComparison.Ordinal);
+            var split = line.IndexOf(LocalConstants.DictionarySeparator, StringComparison.Ordinal);
 
             if (split > -1)
             {

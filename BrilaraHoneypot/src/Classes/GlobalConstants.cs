@@ -45,7 +45,7 @@ namespace Brilara.Honeypot.Classes
 
 		// File names
 		public const string FnSettings = "settings";
-		public const string FnStaticFlags = $"ipc-flags";
+		public const string FnStaticFlags = "ipc-flags";
 		public const string FnDefaultList = "honeypots";
 		public const string ServiceName = "Brilara.Honeypot.Server";
 		// Plugins 

@@ -16,9 +16,9 @@ public class IpcFlags
         WriteIndented = true
     };
 
-    public int PreferredPort { get; set; } = 9500;
+    public int PreferredPort { get; set; } = Custom.DefaultIpcPort;
 
-    public string PreferredLanguage { get; set; } = "english";
+    public string PreferredLanguage { get; set; } = Custom.DefaultLanguage;
 
     public string Serialize()
     {

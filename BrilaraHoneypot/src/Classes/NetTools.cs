@@ -76,7 +76,7 @@ public static class NetTools
             return $"{new IPAddress(bytes)}/{prefix}";
         }
 
-        var tokens = address.Split('.');
+        var tokens = address.Split(GlobalConstants.IpSeparator);
 
         return suffix switch
         {
@@ -99,9 +99,9 @@ public static class NetTools
             throw new ArgumentNullException(nameof(ip));
         }
 
-        if (mask.Contains('/', StringComparison.Ordinal))
+        if (mask.Contains(GlobalConstants.CidrSeparator, StringComparison.Ordinal))
         {
-            var split = mask.Split('/');
+            var split = mask.Split(GlobalConstants.CidrSeparator);
 
             if (split.Length != 2)
             {
@@ -168,28 +168,28 @@ public static class NetTools
         {
             parameter1 = null;
             parameter2 = null;
-            return "ERROR_BAD_COMMAND";
+            return IpcProtocol.ErrorBadCommand;
         }
 
-        var split = encoded.Split(":§:", StringSplitOptions.None);
+        var split = encoded.Split(IpcProtocol.Separator, StringSplitOptions.None);
 
-        if (split.Length == 3)
+        if (split.Length == IpcProtocol.ProtocolLength)
         {
-            parameter1 = split[1];
-            parameter2 = split[2];
-            return split[0];
+            parameter1 = split[IpcProtocol.IndexParameter1];
+            parameter2 = split[IpcProtocol.IndexParameter2];
+            return split[IpcProtocol.IndexCommandResponse];
         }
 
         parameter1 = null;
         parameter2 = null;
-        return "ERROR_BAD_PROTOCOL";
+        return IpcProtocol.ErrorBadProtocol;
     }
 
     public static string EncodeProtocol(string commandResponse, string? parameter1 = null,
         string? parameter2 = null)
     {
         if (string.IsNullOrWhiteSpace(commandResponse))
-            commandResponse = "ERROR_BAD_COMMAND";
+            commandResponse = IpcProtocol.ErrorBadCommand;
 
         if (string.IsNullOrWhiteSpace(parameter1))
             parameter1 = string.Empty;
@@ -197,7 +197,7 @@ public static class NetTools
         if (string.IsNullOrWhiteSpace(parameter2))
             parameter2 = string.Empty;
 
-        return string.Join(":§:", [commandResponse, parameter1, parameter2]);
+        return string.Join(IpcProtocol.Separator, [commandResponse, parameter1, parameter2]);
     }
 
     public static string SpiceString(string s)
@@ -260,7 +260,7 @@ public static class NetTools
         var payload = SpiceString(EncodeProtocol(response, parameter1, parameter2));
 
         var header = new byte[4];
-        var bytes = NetTools.Utf8NoBom.GetBytes(payload);
+        var bytes = Utf8NoBom.GetBytes(payload);
         BinaryPrimitives.WriteInt32BigEndian(header, bytes.Length);
 
         var send = new byte[bytes.Length + 4];

@@ -30,7 +30,7 @@ namespace Brilara.Honeypot.Classes
         private readonly JsonSerializerOptions jsonOptions = new()
         {
             AllowTrailingCommas = true,
-            DefaultIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition.Never,
+            DefaultIgnoreCondition = JsonIgnoreCondition.Never,
             IgnoreReadOnlyFields = false,
             IgnoreReadOnlyProperties = false,
             IncludeFields = false,

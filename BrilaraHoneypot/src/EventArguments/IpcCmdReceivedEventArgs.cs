@@ -1,4 +1,5 @@
 using System;
+using Brilara.Honeypot.Classes;
 
 namespace Brilara.Honeypot.EventArguments;
 
@@ -13,7 +14,7 @@ public class IpcCmdReceivedEventArgs(
 
     public string Command { get; } = command;
 
-    public string Response { get; set; } = "ERROR_BAD_STATUS";
+    public string Response { get; set; } = IpcProtocol.RspBadStatus;
 
     public string? Parameter1 { get; }
 
