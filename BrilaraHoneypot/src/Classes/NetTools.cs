@@ -125,9 +125,9 @@ public static class NetTools
 
             var ipBytes = ip.GetAddressBytes();
             var maskBytes = maskIp.GetAddressBytes();
-            var bit = ipBytes.Length * 8;
+            var addressBits = ipBytes.Length * 8;
 
-            if (prefix < 0 || prefix > bit)
+            if (prefix < 0 || prefix > addressBits)
             {
                 return false;
             }
